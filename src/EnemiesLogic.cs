@@ -13,9 +13,6 @@ public class EnemiesLogic : MonoBehaviour {
 	static public int enemySpeed = 50;
 	// Use this for initialization
 	public virtual void Start () {
-		// Statics outlive scene reloads, so each enemy's Start restores the shared defaults.
-		enemyPoints = 1;
-		enemySpeed = 50;
 		isAlive = true;
 	}
 	
@@ -58,7 +55,7 @@ public class EnemiesLogic : MonoBehaviour {
 			uint tempScore=(uint)GameObject.FindWithTag("Player").GetComponent<PlayerLogic>().score ;
 			tempScore=(uint)(tempScore+enemyPoints);
 			ScoreCounter.score = ScoreCounter.score + enemyPoints;
-			LevelLogic.score = ScoreCounter.score + enemyPoints;
+			LevelLogic.score = ScoreCounter.score;
 			tempScore=0;
 			// Cleared before the 4-second wait, so the enemy stops chasing and cannot kill the
 			// player meanwhile.

@@ -65,6 +65,25 @@ public class GameTests
 	}
 
 	[Fact]
+	public void SecondWaveStartsAtAScoreOfFiveWithEnemiesWorthTwoPushedAt55 ()
+	{
+		Play ("click Play", "Jump");
+		LevelLogic level = Find ("Level").GetComponent<LevelLogic> ();
+		for (int kill = 1; kill <= 6; kill++) {
+			Play ("300");
+			while (Enemies () == 0) {
+				Play ("1");
+			}
+			Assert.Equal (kill <= 5 ? 7 : 9, level.enemyNumber);
+			// The blade is put just behind the enemy, so that it passes through it in the next frame.
+			Find ("BladeWeapon(Clone)").transform.position = Find ("Enemy(Clone)").transform.position - new Vector3 (0, 0, 1);
+			Play ("1");
+		}
+		Assert.Equal (55, EnemiesLogic.enemySpeed);
+		Assert.Equal (7, ScoreCounter.score);
+	}
+
+	[Fact]
 	public void AxesPushTheCraftAlongWorldAxesAndFireButtonsTurnIt ()
 	{
 		Play ("click Play", "2", "-Vertical Horizontal Fire1");
