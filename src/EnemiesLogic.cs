@@ -50,7 +50,7 @@ public class EnemiesLogic : MonoBehaviour {
 	public virtual IEnumerator OnCollisionEnter(Collision theCollision) {
 
 		
-		if(theCollision.gameObject.name == "BladeWeapon(Clone)")
+		if(theCollision.gameObject.name == "BladeWeapon(Clone)" && isAlive==true)
 		{
 			uint tempScore=(uint)GameObject.FindWithTag("Player").GetComponent<PlayerLogic>().score ;
 			tempScore=(uint)(tempScore+enemyPoints);

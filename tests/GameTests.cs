@@ -149,6 +149,9 @@ public class GameTests
 		Vector3 velocity = enemy.rigidbody.velocity;
 		Play ("200");
 		AssertNear (velocity, enemy.rigidbody.velocity);
+		Find ("BladeWeapon(Clone)").transform.position = enemy.transform.position;
+		Play ("1");
+		Assert.Equal (1, ScoreCounter.score);
 		Play ("40");
 		Assert.Null (Find ("Enemy(Clone)"));
 	}
