@@ -52,11 +52,8 @@ public class EnemiesLogic : MonoBehaviour {
 		
 		if(theCollision.gameObject.name == "BladeWeapon(Clone)" && isAlive==true)
 		{
-			uint tempScore=(uint)GameObject.FindWithTag("Player").GetComponent<PlayerLogic>().score ;
-			tempScore=(uint)(tempScore+enemyPoints);
 			ScoreCounter.score = ScoreCounter.score + enemyPoints;
 			LevelLogic.score = ScoreCounter.score;
-			tempScore=0;
 			// Cleared before the 4-second wait, so the enemy stops chasing and cannot kill the
 			// player meanwhile.
 			isAlive=false;

@@ -21,14 +21,11 @@ public class Movement : MonoBehaviour
 		if (isAlive == true) {
 
 			double forwardMovement = Input.GetAxis ("Vertical");
-			Vector3 setf = transform.forward * (float)(forwardMovement * moveSpeed);
 			double sidewaysMovement = Input.GetAxis ("Horizontal");
-			Vector3 setside = transform.right * (float)(sidewaysMovement * moveSpeed);
 			double setTurnLeft = Input.GetAxis ("Fire1") * rotateSpeed;
 			double setTurnRight = Input.GetAxis ("Fire3") * rotateSpeed;
 
-			// Forces use world axes, not the craft's facing; setf and setside are computed but not
-			// applied.
+			// Forces use world axes, not the craft's facing.
 			rigidbody.AddForce (new Vector3 ((float)0, (float)0, (float)(forwardMovement * moveSpeed)));				
 			rigidbody.AddForce (new Vector3 ((float)(sidewaysMovement * moveSpeed), (float)0, (float)0));
 			// Fire1 turns one way and Fire3 the other around world Y.

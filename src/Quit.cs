@@ -6,9 +6,8 @@ public class Quit : MonoBehaviour
 
 	public virtual void Update ()
 	{
-		bool keyDown = true;
 		// Escape quits; Application.Quit does nothing in the editor.
-		if (Input.GetKeyDown (KeyCode.Escape) == keyDown) {
+		if (Input.GetKeyDown (KeyCode.Escape)) {
 			Application.Quit ();
 		}
 	}

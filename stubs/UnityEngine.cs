@@ -109,8 +109,6 @@ namespace UnityEngine
 
 		public Vector3 forward => Turn (N.Vector3.UnitZ);
 
-		public Vector3 right => Turn (N.Vector3.UnitX);
-
 		public Vector3 up => Turn (N.Vector3.UnitY);
 
 		Vector3 Turn (N.Vector3 axis) => N.Vector3.Transform (axis, N.Quaternion.Normalize (rotation));
