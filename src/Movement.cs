@@ -26,11 +26,11 @@ public class Movement : MonoBehaviour
 			double setTurnRight = Input.GetAxis ("Fire3") * rotateSpeed;
 
 			// Forces use world axes, not the craft's facing.
-			rigidbody.AddForce (new Vector3 ((float)0, (float)0, (float)(forwardMovement * moveSpeed)));				
-			rigidbody.AddForce (new Vector3 ((float)(sidewaysMovement * moveSpeed), (float)0, (float)0));
+			rigidbody.AddForce (new Vector3 (0, 0, (float)(forwardMovement * moveSpeed)));				
+			rigidbody.AddForce (new Vector3 ((float)(sidewaysMovement * moveSpeed), 0, 0));
 			// Fire1 turns one way and Fire3 the other around world Y.
-			rigidbody.AddTorque (new Vector3 ((float)0, (float)setTurnLeft, (float)0)); 
-			rigidbody.AddTorque (new Vector3 ((float)0, (float)-setTurnRight, (float)0)); 
+			rigidbody.AddTorque (new Vector3 (0, (float)setTurnLeft, 0)); 
+			rigidbody.AddTorque (new Vector3 (0, (float)-setTurnRight, 0)); 
 		}
 	}
 
@@ -39,7 +39,7 @@ public class Movement : MonoBehaviour
 		if (theCollision.gameObject.name == "BladeWeapon(Clone)") {
 			// Catching the blade re-arms the object named PlayerGun and removes the blade,
 			// allowing another throw.
-			BladeFire setArmedToTrue = (BladeFire)GameObject.Find ("PlayerGun").GetComponent (typeof(BladeFire));
+			BladeFire setArmedToTrue = GameObject.Find ("PlayerGun").GetComponent<BladeFire> ();
 			setArmedToTrue.armed = true;
 			Destroy (GameObject.Find ("BladeWeapon(Clone)"));
 		}

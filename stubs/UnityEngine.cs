@@ -147,6 +147,8 @@ namespace UnityEngine
 
 		public Vector3 (float x, float y, float z) => (this.x, this.y, this.z) = (x, y, z);
 
+		public static Vector3 zero => default;
+
 		public static Vector3 up => N.Vector3.UnitY;
 
 		public static implicit operator N.Vector3 (Vector3 v) => new N.Vector3 (v.x, v.y, v.z);
