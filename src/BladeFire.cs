@@ -24,12 +24,12 @@ public class BladeFire : MonoBehaviour
 			}
 		} else if (armed == false && isAlive == true) {
 			if (Input.GetButton ("Jump") == true) {
-				Vector3 GO;
+				Vector3 toPlayer;
 				// Finds the blade by its clone name, so only one live blade is expected; a missing
 				// one would throw here.
-				GO = GameObject.FindWithTag ("Player").transform.position - GameObject.Find ("BladeWeapon(Clone)").transform.position;
-				GO.Normalize ();
-				GameObject.Find ("BladeWeapon(Clone)").rigidbody.AddForce (Vector3.Scale (GO, new Vector3 ((float)retractSpeed, (float)retractSpeed, (float)retractSpeed)));
+				toPlayer = GameObject.FindWithTag ("Player").transform.position - GameObject.Find ("BladeWeapon(Clone)").transform.position;
+				toPlayer.Normalize ();
+				GameObject.Find ("BladeWeapon(Clone)").rigidbody.AddForce (Vector3.Scale (toPlayer, new Vector3 ((float)retractSpeed, (float)retractSpeed, (float)retractSpeed)));
 			}
 		}
 	}

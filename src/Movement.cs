@@ -39,8 +39,8 @@ public class Movement : MonoBehaviour
 		if (theCollision.gameObject.name == "BladeWeapon(Clone)") {
 			// Catching the blade re-arms the object named PlayerGun and removes the blade,
 			// allowing another throw.
-			BladeFire setArmedToTrue = GameObject.Find ("PlayerGun").GetComponent<BladeFire> ();
-			setArmedToTrue.armed = true;
+			BladeFire gun = GameObject.Find ("PlayerGun").GetComponent<BladeFire> ();
+			gun.armed = true;
 			Destroy (GameObject.Find ("BladeWeapon(Clone)"));
 		}
 	}
